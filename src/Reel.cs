@@ -12,7 +12,8 @@ using UnityEngine.UI;
 public class Reel : MonoBehaviour
 {
 	private const float ROW_HEIGHT = 130;
-	private const float SPEED = 40;
+	private const float SPEED = 80;
+	private const float BRAKE_ROWS = 4;
 	private const float ADJUST_TIME = 0.2f;
 	private const float EFFECT_TIME = 0.4f;
 	
@@ -25,7 +26,7 @@ public class Reel : MonoBehaviour
 	private bool isSpinning, isStopping, isBraking, isAdjusting;
 	private float spinTime, stopTime;
 	private int stopIndex;
-	private float brakeFrom, brakeTimer, brakeDuration;
+	private float brakeFrom, brakeTimer, brakeDistance;
 	private float adjustFrom, adjustTimer;
 	private int adjustRows;
 	private int effectRow;
@@ -78,14 +79,19 @@ public class Reel : MonoBehaviour
 				if(isStopping && Time.time >= stopTime)
 					Brake();
 			}else{
+				// Runs at full speed until BRAKE_ROWS remain, then slows evenly to rest.
 				brakeTimer += Time.deltaTime;
-				if(brakeTimer >= brakeDuration){
+				float cruise = (brakeDistance - BRAKE_ROWS) / SPEED;
+				float slow = 2 * BRAKE_ROWS / SPEED;
+				if(brakeTimer >= cruise + slow){
 					isSpinning = false;
 					position = stopIndex;
 					SendMessageUpwards("onReelStopped", reelTag);
+				}else if(brakeTimer < cruise){
+					position = brakeFrom + SPEED * brakeTimer;
 				}else{
-					// Slows evenly from SPEED to rest.
-					position = brakeFrom + SPEED * brakeTimer * (1 - brakeTimer / (2 * brakeDuration));
+					float t = brakeTimer - cruise;
+					position = brakeFrom + brakeDistance - BRAKE_ROWS + SPEED * t * (1 - t / (2 * slow));
 				}
 			}
 			ShowRows();
@@ -111,21 +117,22 @@ public class Reel : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Plans the rest at the chosen stop, at least three rows ahead, so the reel slows evenly over
-	/// the remaining distance.
+	/// Plans the rest at the chosen stop, at least BRAKE_ROWS ahead. The time to rest, in steps of
+	/// 0.03 s up to 9, is the offset sent with onReelBroke, so Game waits longer before stopping the
+	/// next reel and that reel always rests after this one.
 	/// </summary>
 	private void Brake(){
 		int next = (int)Math.Ceiling(position);
-		float distance = next + Wrap(stopIndex - next) - position;
-		if(distance < 3)
-			distance += strip.Length;
+		brakeDistance = next + Wrap(stopIndex - next) - position;
+		if(brakeDistance < BRAKE_ROWS)
+			brakeDistance += strip.Length;
 		
 		isBraking = true;
 		brakeFrom = position;
 		brakeTimer = 0;
-		brakeDuration = 2 * distance / SPEED;
 		
-		SendMessageUpwards("onReelBroke", Math.Min(9, (int)(brakeDuration * 5)) * 10 + reelTag);
+		float restIn = (brakeDistance + BRAKE_ROWS) / SPEED;
+		SendMessageUpwards("onReelBroke", Math.Min(9, (int)(restIn / 0.03f)) * 10 + reelTag);
 	}
 	
 	private void ShowRows(){
