@@ -261,20 +261,23 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void ReviewPromptRateNowOpensTheStoreAndIsRemembered()
+	public void ReviewPromptLaterClosesItAndRateNowOpensTheStoreAndIsRemembered()
 	{
 		SecurityPlayerPrefs.SetInt("SpinCount", 51);
 		Host.Build();
-		for (int i = 0; i < 200 && !Host.Screen().Contains("\"Rate Now\""); i++)
+
+		foreach (string answer in new[] { "Later", "Rate Now" })
 		{
-			Host.Click("bt_free");
-			Host.Click("bt_close");
+			for (int i = 0; i < 200 && !Host.Screen().Contains("\"Rate Now\""); i++)
+			{
+				Host.Click("bt_free");
+				Host.Click("bt_close");
+			}
+			Assert.True(Host.Click(answer));
+			Assert.DoesNotContain("Rate Now", Host.Screen());
 		}
 
-		Assert.True(Host.Click("Rate Now"));
-
-		Assert.Contains(STORE_LINK, output.ToString());
-		Assert.DoesNotContain("Rate Now", Host.Screen());
+		Assert.Equal(1, output.ToString().Split(STORE_LINK).Length - 1);
 		Assert.Equal("True", SecurityPlayerPrefs.GetString("isReview", null));
 	}
 
