@@ -55,8 +55,9 @@ public static class Host
 	public static bool Click(string name)
 	{
 		Button found = null;
-		foreach (Transform t in Transforms())
+		foreach (GameObject gameObject in Engine.Objects())
 		{
+			Transform t = gameObject.transform;
 			Button button = t.GetComponent<Button>();
 			if (button == null || !button.isActiveAndEnabled || !button.interactable)
 				continue;
@@ -83,8 +84,9 @@ public static class Host
 	public static string Screen()
 	{
 		StringBuilder screen = new StringBuilder();
-		foreach (Transform t in Transforms())
+		foreach (GameObject gameObject in Engine.Objects())
 		{
+			Transform t = gameObject.transform;
 			int depth = 0;
 			for (Transform p = t.parent; p != null; p = p.parent)
 				depth++;
@@ -107,22 +109,5 @@ public static class Host
 	private static string SpriteName(Image image, GameObject gameObject)
 	{
 		return image == null || image.sprite == null || image.sprite.name == null ? gameObject.name : image.sprite.name;
-	}
-
-	private static System.Collections.Generic.List<Transform> Transforms()
-	{
-		System.Collections.Generic.List<Transform> found = new System.Collections.Generic.List<Transform>();
-		foreach (GameObject root in Engine.Roots)
-			Add(found, root.transform);
-		return found;
-	}
-
-	private static void Add(System.Collections.Generic.List<Transform> found, Transform t)
-	{
-		if (!t.gameObject.activeSelf)
-			return;
-		found.Add(t);
-		for (int i = 0; i < t.childCount; i++)
-			Add(found, t.GetChild(i));
 	}
 }

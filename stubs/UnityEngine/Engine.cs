@@ -244,8 +244,6 @@ namespace UnityEngine
 		private static readonly List<Routine> routines = new List<Routine>();
 		private static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
 
-		public static IReadOnlyList<GameObject> Roots { get { return roots; } }
-
 		public static void Reset()
 		{
 			roots.Clear();
@@ -288,7 +286,7 @@ namespace UnityEngine
 		}
 
 		// Every object active in the hierarchy, parents before their children.
-		internal static List<GameObject> Objects()
+		public static List<GameObject> Objects()
 		{
 			List<GameObject> found = new List<GameObject>();
 			Stack<Transform> open = new Stack<Transform>();
