@@ -17,7 +17,7 @@ using Xunit;
 /// </summary>
 public class GameTests : IDisposable
 {
-	private const string STORE_LINK = "OpenURL: market://details?id=com.fenvonix.tripledouble";
+	private static readonly string STORE_LINK = "OpenURL: " + typeof(Game).GetField("REVIEW_URL_ANDROID", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 	private static readonly string server = StartServer();
 	private readonly string folder = Directory.CreateTempSubdirectory("slot-game-test").FullName;
 	private readonly StringWriter output = new StringWriter();
