@@ -1233,7 +1233,8 @@ public class Game : MonoBehaviour
 	/// The value packs two numbers: tens give a delay offset and units give the reel that broke.
 	/// For example 31 means reel 1 with offset 3, which stops reel 2 after (rate + 3) × 0.03 s,
 	/// between 0.24 and 0.30 s. Only reels 0 and 1 chain to a next reel, so the reels stop strictly
-	/// left to right.
+	/// left to right. When the first two reels show symbol 1 on the payline, one time in three reel 2
+	/// waits 0.6 to 0.87 s more.
 	/// </summary>
 	private void onReelBroke(int value){
 		int offset = (int)(value/10);
@@ -1241,7 +1242,7 @@ public class Game : MonoBehaviour
 		
 		if(reel_tag < 2){
 			int rate = UnityEngine.Random.Range(5, 8);
-			if(reel_tag == 1 && rate == 2 && reel_item[0][paylines[0][0]] == 1 && reel_item[1][paylines[0][1]] == 1){
+			if(reel_tag == 1 && rate == 5 && reel_item[0][paylines[0][0]] == 1 && reel_item[1][paylines[0][1]] == 1){
 				rate += UnityEngine.Random.Range(20, 30);
 			}
 			
@@ -2051,7 +2052,7 @@ public class Game : MonoBehaviour
 						continue;
 					}
 				}
-				Utilities.AddNotification(id, (long)(tgDateTime - DateTime.UtcNow).TotalSeconds, PROJECT_NAME, text);
+				Utilities.AddNotification(id, (long)(tgDateTime - DateTime.Now).TotalSeconds, PROJECT_NAME, text);
 			}
 	        
 	        Utilities.SendNotification();
