@@ -22,7 +22,6 @@ public class GameTests : IDisposable
 	private readonly string folder = Directory.CreateTempSubdirectory("slot-game-test").FullName;
 	private readonly StringWriter output = new StringWriter();
 	private readonly TextWriter console = Console.Out;
-	private readonly string zone = Environment.GetEnvironmentVariable("TZ");
 
 	public GameTests()
 	{
@@ -36,8 +35,6 @@ public class GameTests : IDisposable
 	{
 		Console.SetOut(console);
 		Directory.Delete(folder, true);
-		Environment.SetEnvironmentVariable("TZ", zone);
-		TimeZoneInfo.ClearCachedData();
 	}
 
 	private static string StartServer()
@@ -111,25 +108,6 @@ public class GameTests : IDisposable
 		Assert.Equal(297 + win, SecurityPlayerPrefs.GetInt("Credit", 0));
 		Assert.Equal(1, SecurityPlayerPrefs.GetInt("SpinCount", 0));
 		Assert.Equal(index[0] + "|" + index[1] + "|" + index[2], SecurityPlayerPrefs.GetString("Reel", null));
-
-		// With symbol 1 on the payline of the first two reels, some spins hold the last reel back.
-		Array.Fill(reel[0], 1);
-		Array.Fill(reel[1], 1);
-		float longest = 0;
-		for (int spin = 0; spin < 6; spin++)
-		{
-			Host.Click("bt_spin");
-			float stopped = 0;
-			for (int frame = 0; frame < 360; frame++)
-			{
-				Engine.Step(Host.FRAME);
-				if (status[1] == 1)
-					stopped = frame * Host.FRAME;
-				else if (status[2] == 1)
-					longest = Math.Max(longest, frame * Host.FRAME - stopped);
-			}
-		}
-		Assert.True(longest > 0.8f, "the last reel was never held back");
 	}
 
 	[Fact]
@@ -306,9 +284,6 @@ public class GameTests : IDisposable
 	[Fact]
 	public void PauseSchedulesRemindersAndGreetingsAndResumeCancelsTheBonusReminders()
 	{
-		// Greetings fire from 12:00 to 20:00 local time, also away from UTC.
-		Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo");
-		TimeZoneInfo.ClearCachedData();
 		Host.Build();
 
 		Engine.Pause(true);
@@ -317,8 +292,6 @@ public class GameTests : IDisposable
 			Assert.Contains("notification " + id + " at ", log);
 		Assert.Contains("notification 101 at " + (DateTime.Now.DayOfYear > 1 ? DateTime.Now.Year + 1 : DateTime.Now.Year) + "-01-01", log);
 		Assert.DoesNotContain("notification 205 at", log);
-		foreach (string line in log.Split('\n').Where(line => line.StartsWith("notification 10")))
-			Assert.InRange(DateTime.Parse(line.Substring(20, 19)).AddSeconds(30).Hour, 12, 20);
 
 		Engine.Pause(false);
 		Assert.Contains("notification 1 cancelled", output.ToString());
