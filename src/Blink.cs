@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Alternates its image between its own sprite and a given one about twice a second. pauseBlink
-/// rests on its own sprite and may be called every frame; resumeBlick starts it again.
+/// rests on its own sprite and may be called every frame; resumeBlink starts it again.
 /// </summary>
 public class Blink : MonoBehaviour
 {
@@ -21,7 +21,7 @@ public class Blink : MonoBehaviour
 	
 	public void startBlink(string sprite){
 		blinkSprite = Resources.Load <Sprite> (sprite);
-		resumeBlick();
+		resumeBlink();
 	}
 	
 	public void pauseBlink(){
@@ -29,7 +29,7 @@ public class Blink : MonoBehaviour
 		image.sprite = ownSprite;
 	}
 	
-	public void resumeBlick(){
+	public void resumeBlink(){
 		if(!isBlinking){
 			isBlinking = true;
 			timer = 0;

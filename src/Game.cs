@@ -1928,7 +1928,7 @@ public class Game : MonoBehaviour
 				hourlyGetText.enabled = true;
 				isHourly = true;
 				hourlyButton.interactable = true;
-				freeCredit.GetComponent<Blink>().resumeBlick();
+				freeCredit.GetComponent<Blink>().resumeBlink();
 			} else{
 				TimeSpan time = new TimeSpan(hourly.Ticks - ticks);
 				hourlyText.text = string.Empty + string.Format("{0}", time).Substring(0, 8);
@@ -1941,7 +1941,7 @@ public class Game : MonoBehaviour
 				dailyGetText.enabled = true;
 				isDaily = true;
 				dailyButton.interactable = true;
-				freeCredit.GetComponent<Blink>().resumeBlick();
+				freeCredit.GetComponent<Blink>().resumeBlink();
 			} else{
 				TimeSpan time = new TimeSpan(daily.Ticks - ticks);
 				dailyText.text = string.Empty + string.Format("{0}", time).Substring(0, 8);
@@ -1953,7 +1953,7 @@ public class Game : MonoBehaviour
 				adText.enabled = false;
 				adWatchText.enabled = true;
 				rewardAdButton.interactable = true;
-				freeCredit.GetComponent<Blink>().resumeBlick();
+				freeCredit.GetComponent<Blink>().resumeBlink();
 				isAdTimed = true;
 			} else{
 				TimeSpan time = new TimeSpan(ad.Ticks - ticks);
