@@ -241,11 +241,11 @@ public class Game : MonoBehaviour
 		
 		// Counted per app version, so the promotional banner is skipped on the first launch after
 		// each install or update.
-		int v = SecurityPlayerPrefs.GetInt("OpenCount" + PROJECT_VERSION, 0);
-		if(v > 0){
+		int openCount = SecurityPlayerPrefs.GetInt("OpenCount" + PROJECT_VERSION, 0);
+		if(openCount > 0){
 			StartCoroutine(wwwBannerInfo());
 		}
-		SecurityPlayerPrefs.SetInt("OpenCount" + PROJECT_VERSION, v + 1);
+		SecurityPlayerPrefs.SetInt("OpenCount" + PROJECT_VERSION, openCount + 1);
 
 		string gameId = null;
 		// Only the Android game ID is used here, whatever the platform.
@@ -294,11 +294,11 @@ public class Game : MonoBehaviour
 		popup.transform.SetParent(background.transform, false);
 		popup.transform.localPosition = Vector3.zero;
 		
-		GameObject buttonAd = new GameObject();
-		buttonAd.AddComponent<Image>().sprite = Resources.Load <Sprite> ("Images/bt_close");
-		buttonAd.GetComponent<Image>().SetNativeSize();
-		buttonAd.AddComponent<Button>().image = buttonAd.GetComponent<Image>();
-		buttonAd.GetComponent<Button>().onClick.AddListener(() => { 
+		GameObject buttonClose = new GameObject();
+		buttonClose.AddComponent<Image>().sprite = Resources.Load <Sprite> ("Images/bt_close");
+		buttonClose.GetComponent<Image>().SetNativeSize();
+		buttonClose.AddComponent<Button>().image = buttonClose.GetComponent<Image>();
+		buttonClose.GetComponent<Button>().onClick.AddListener(() => { 
 			PlaySound(buttonSound);
 			
 			// The popup is moved off screen first, so only the dim backdrop shows while an ad
@@ -350,8 +350,8 @@ public class Game : MonoBehaviour
 				ShowReviewAlert((!isReview && UnityEngine.Random.Range(0, 100) < 10 && spin_count > HOURLY_REWARD * 1));
 			}
 		});
-		buttonAd.transform.SetParent(popup.transform, false);
-		buttonAd.transform.localPosition = new Vector3(popup.GetComponent<RectTransform>().rect.size.x / 2, popup.GetComponent<RectTransform>().rect.size.y / 2 - 60);
+		buttonClose.transform.SetParent(popup.transform, false);
+		buttonClose.transform.localPosition = new Vector3(popup.GetComponent<RectTransform>().rect.size.x / 2, popup.GetComponent<RectTransform>().rect.size.y / 2 - 60);
 		
 		
 		GameObject creditBg = new GameObject();
@@ -949,11 +949,11 @@ public class Game : MonoBehaviour
 	/// Lines holding one or two wilds score their remaining cells and multiply by 3 for each 1 and
 	/// by 2 for each 2. Accumulates into this.win, which StartSpin has already reset to 0.
 	/// </summary>
-	private void GetWin(int[][] reel_item, int payline, int bet){
+	private void GetWin(int[][] reel_item, int payline_count, int bet){
 		
-		win_type = new int[payline];
+		win_type = new int[payline_count];
 		
-		for(int k = 0; k < payline; k ++)
+		for(int k = 0; k < payline_count; k ++)
 		{
 			payline_win[k] = new int[3];					
 			
@@ -1258,14 +1258,14 @@ public class Game : MonoBehaviour
 		PlaySound(stopSound);
 		
 		reel_status[tag] = 0;
-		int isStopped = 0;
+		int isRunning = 0;
 		
 		for(int i = 0; i < REEL_COUNT; i ++){
 			if(reel_status[i] == 1)
-				isStopped = 1;
+				isRunning = 1;
 		}
 		
-		if(isStopped == 0){
+		if(isRunning == 0){
 			if(isSound){
 				reelSource.Stop();
 			}
@@ -1637,7 +1637,7 @@ public class Game : MonoBehaviour
 	/// A delayed sound replaces audioSource.clip and so interrupts the clip currently set.
 	/// Immediate sounds use PlayOneShot and can overlap.
 	/// </summary>
-	private void PlaySound(AudioClip clip, float volumn = 1, float delay = 0){
+	private void PlaySound(AudioClip clip, float volume = 1, float delay = 0){
 		if(isSound)
 		{
 			if(delay > 0)
@@ -1646,7 +1646,7 @@ public class Game : MonoBehaviour
 				audioSource.PlayDelayed(delay);
 			}
 			else
-				audioSource.PlayOneShot(clip, volumn);
+				audioSource.PlayOneShot(clip, volume);
 		}
 	}
 	
@@ -1892,9 +1892,9 @@ public class Game : MonoBehaviour
 		cancelButton.transform.localPosition = new Vector3(-120, -120, 0f);
 		cancelButton.transform.SetParent(popup.transform, false);
 		
-		GameObject objLeaveButton = CreateLabel(COMMON_FONT, cancel, 35, Color.black, new Vector2(200, 100));		
-		objLeaveButton.transform.SetParent(cancelButton.transform, false);
-		objLeaveButton.transform.localPosition = new Vector3(0, 0, 0);
+		GameObject objCancelLabel = CreateLabel(COMMON_FONT, cancel, 35, Color.black, new Vector2(200, 100));		
+		objCancelLabel.transform.SetParent(cancelButton.transform, false);
+		objCancelLabel.transform.localPosition = new Vector3(0, 0, 0);
 
 		GameObject confirmButton = new GameObject();
 		confirmButton.AddComponent<Image>().sprite = Resources.Load <Sprite> ("Images/bt_blue_s");
@@ -1911,9 +1911,9 @@ public class Game : MonoBehaviour
 		confirmButton.transform.localPosition = new Vector3(120, -120, 0f);
 		confirmButton.transform.SetParent(popup.transform, false);
 		
-		GameObject objSettingsButton = CreateLabel(COMMON_FONT, confirm, 35, Color.black, new Vector2(200, 100));		
-		objSettingsButton.transform.SetParent(confirmButton.transform, false);
-		objSettingsButton.transform.localPosition = new Vector3(0, 0, 0);
+		GameObject objConfirmLabel = CreateLabel(COMMON_FONT, confirm, 35, Color.black, new Vector2(200, 100));		
+		objConfirmLabel.transform.SetParent(confirmButton.transform, false);
+		objConfirmLabel.transform.localPosition = new Vector3(0, 0, 0);
 	}
 	
 	/// <summary>
@@ -2062,12 +2062,12 @@ public class Game : MonoBehaviour
             
 			// Re-fetches the banner on resume at most once every 4 hours. The first resume with no
 			// stored time only records it.
-			string id = SecurityPlayerPrefs.GetString("Banner" + PROJECT_VERSION, string.Empty);
-			if(id.CompareTo(string.Empty) == 0){
-				id = DateTime.UtcNow.ToString();
-				SecurityPlayerPrefs.SetString("Banner" + PROJECT_VERSION, id);
+			string bannerTime = SecurityPlayerPrefs.GetString("Banner" + PROJECT_VERSION, string.Empty);
+			if(bannerTime.CompareTo(string.Empty) == 0){
+				bannerTime = DateTime.UtcNow.ToString();
+				SecurityPlayerPrefs.SetString("Banner" + PROJECT_VERSION, bannerTime);
 			}
-			if(DateTime.Parse(id).AddHours(4).CompareTo(DateTime.UtcNow) < 0) {
+			if(DateTime.Parse(bannerTime).AddHours(4).CompareTo(DateTime.UtcNow) < 0) {
 				StartCoroutine(wwwBannerInfo());
 			}
 		}
