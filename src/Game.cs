@@ -247,9 +247,8 @@ public class Game : MonoBehaviour
 		}
 		SecurityPlayerPrefs.SetInt("OpenCount" + PROJECT_VERSION, openCount + 1);
 
-		string gameId = null;
 		// Only the Android game ID is used here, whatever the platform.
-		gameId = androidGameId;
+		string gameId = androidGameId;
 
 		if (string.IsNullOrEmpty (gameId)) {
 			Debug.LogError ("Failed to initialize Unity Ads. Game ID is null or empty.");
@@ -895,7 +894,7 @@ public class Game : MonoBehaviour
 		if(UnityEngine.Random.Range(0, 100) < lucky){
 			reel_index[0] = UnityEngine.Random.Range(0, reel[0].Length);
 			if(UnityEngine.Random.Range(0, 100) < 25)
-				reel_index[0] = (int)(reel_index[0] / 2) * 2;
+				reel_index[0] = reel_index[0] / 2 * 2;
 		}
 		else{			
 			// Range(2, Length - 1) yields 2..28 on a 30-stop strip. Because stop 0 is excluded,
@@ -906,7 +905,7 @@ public class Game : MonoBehaviour
 		if(UnityEngine.Random.Range(0, 100) < lucky){
 			reel_index[1] = UnityEngine.Random.Range(0, reel[1].Length);
 			if(UnityEngine.Random.Range(0, 100) < 25)
-				reel_index[1] = (int)(reel_index[1] / 2) * 2;
+				reel_index[1] = reel_index[1] / 2 * 2;
 		}
 		else{			
 			reel_index[1] = UnityEngine.Random.Range(2, reel[1].Length - 1);
@@ -915,7 +914,7 @@ public class Game : MonoBehaviour
 		if(UnityEngine.Random.Range(0, 100) < lucky){
 			reel_index[2] = UnityEngine.Random.Range(0, reel[2].Length);
 			if(UnityEngine.Random.Range(0, 100) < 25)
-				reel_index[2] = (int)(reel_index[2] / 2) * 2;
+				reel_index[2] = reel_index[2] / 2 * 2;
 		}
 		else{			
 			reel_index[2] = UnityEngine.Random.Range(2, reel[2].Length - 1);
@@ -1237,7 +1236,7 @@ public class Game : MonoBehaviour
 	/// waits 0.6 to 0.87 s more.
 	/// </summary>
 	private void onReelBroke(int value){
-		int offset = (int)(value/10);
+		int offset = value/10;
 		int reel_tag = value % 10;
 		
 		if(reel_tag < 2){
@@ -1824,7 +1823,7 @@ public class Game : MonoBehaviour
 		GameObject obj = new GameObject();
 		
 		Text text = obj.AddComponent<Text>();
-		text.font = (Font)Resources.Load <Font>(font);
+		text.font = Resources.Load <Font>(font);
 		text.text = label;
 		if(font_size <= 0) {
 			text.resizeTextForBestFit = true;
@@ -1965,9 +1964,9 @@ public class Game : MonoBehaviour
 	void Update ()
 	{
 		if(!isHourly || !isDaily || !isAdTimed){
-			// Dividing ticks by 10,000,000 compares whole seconds, so the timers refresh at most
+			// Dividing ticks by TicksPerSecond compares whole seconds, so the timers refresh at most
 			// once per second rather than every frame.
-			if(ticks / 10000000 < DateTime.UtcNow.Ticks / 10000000) {
+			if(ticks / TimeSpan.TicksPerSecond < DateTime.UtcNow.Ticks / TimeSpan.TicksPerSecond) {
 				UpdateTimer();
 			}
 		}
